@@ -261,7 +261,7 @@ namespace DradaLor
                 }
                 catch (TokenException excp)
                 {
-                    if (excp.ErrorCode != (long)CKR.CKR_PIN_INCORRECT)
+                    if (excp.ErrorCode != CKR.CKR_PIN_INCORRECT)
                     {
                         throw;
                     }

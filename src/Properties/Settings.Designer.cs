@@ -8,13 +8,13 @@ namespace DradaLor.Properties {
 
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "15.9.0.0")]
-    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
+    public sealed class AppSettings : global::System.Configuration.ApplicationSettingsBase {
         private const string USER_CONFIG_FILE_NAME = "user.config";
         private const string ASSEMBLY_NAME_SUFFIX = ".exe";
 
         private static readonly System.Version DefaultVersion = new System.Version("0.0.0.0");
 
-        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        private static AppSettings defaultInstance = ((AppSettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new AppSettings())));
 
         private string localAppDataPath;
         private string assemblyName;
@@ -172,7 +172,7 @@ namespace DradaLor.Properties {
             }
         }
 
-        public static Settings Default {
+        public static AppSettings Default {
             get {
                 return defaultInstance;
             }
@@ -307,6 +307,18 @@ namespace DradaLor.Properties {
             }
             set {
                 this["LastVersionForUpdate"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://update.vendor.example/dradalor/manifest.xml")]
+        public string UpdateManifestUrl {
+            get {
+                return ((string)(this["UpdateManifestUrl"]));
+            }
+            set {
+                this["UpdateManifestUrl"] = value;
             }
         }
 

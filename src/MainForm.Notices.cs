@@ -1,0 +1,13 @@
+using System;
+using System.Windows.Forms;
+
+namespace DradaLor
+{
+    public partial class MainForm
+    {
+        private void InitializeNotices()
+        {
+        }
+
+    }
+}
