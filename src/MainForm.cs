@@ -171,7 +171,22 @@ namespace DradaLor
             InitializeComponent();
             toolsTabControl.TokenManager = tokenManager;
             tokenManager.RemoveCertificatesIfTokenRemoved = settings.RemoveCertificates;
-            tokenManager.SlotsChanged += (sender, e) => RefreshSlots();
+            tokenManager.SlotsChanged += tokenManager_SlotsChanged;
+        }
+
+        private void tokenManager_SlotsChanged(object sender, EventArgs e)
+        {
+            RefreshSlots();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                tokenManager.SlotsChanged -= tokenManager_SlotsChanged;
+                components?.Dispose();
+            }
+            base.Dispose(disposing);
         }
 
         protected override void SetVisibleCore(bool value)
