@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using DradaLor.Properties;
@@ -21,40 +23,64 @@ namespace DradaLor
         [STAThread]
         private static void Main(string[] args)
         {
-            using (var mutex = new Mutex(true, "DradaLor.SingleInstance", out bool createdNew))
+            if (!AcquireSingleInstance())
             {
-                if (!createdNew)
-                {
-                    MessageBox.Show(Resources.ApplicationAlreadyRunningMessage, AssemblyName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    return;
-                }
-
-                Application.EnableVisualStyles();
-                Application.SetCompatibleTextRenderingDefault(false);
-
-                var settings = AppSettings.Default;
-                if (!settings.IsUpgradedFromPrevious)
-                {
-                    settings.Upgrade();
-                    settings.IsUpgradedFromPrevious = true;
-                    settings.Save();
-                }
-
-                TokenManager tokenManager;
-                try
-                {
-                    tokenManager = new TokenManager(GetLibraryPath());
-                }
-                catch (Exception e)
-                {
-                    logger.Error(e, "Не удалось загрузить библиотеку PKCS#11");
-                    MessageBox.Show(Resources.PKSC11InitializationErrorMessage, Resources.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    return;
-                }
-
-                Application.Run(new MainForm(tokenManager, settings, args.Contains(MinimizedArgument)));
+                MessageBox.Show(Resources.ApplicationAlreadyRunningMessage, AssemblyName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
             }
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            var settings = AppSettings.Default;
+            if (!settings.IsUpgradedFromPrevious)
+            {
+                settings.Upgrade();
+                settings.IsUpgradedFromPrevious = true;
+                settings.Save();
+            }
+
+            TokenManager tokenManager;
+            try
+            {
+                tokenManager = new TokenManager(GetLibraryPath());
+            }
+            catch (Exception e)
+            {
+                logger.Error(e, "Не удалось загрузить библиотеку PKCS#11");
+                MessageBox.Show(Resources.PKSC11InitializationErrorMessage, Resources.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
+            Application.Run(new MainForm(tokenManager, settings, args.Contains(MinimizedArgument)));
         }
+
+        /// <summary>Признак запущенного экземпляра (Windows)</summary>
+        private static Mutex instanceMutex;
+
+        /// <summary>Захватывает признак единственного экземпляра программы; false, если он уже занят</summary>
+        private static bool AcquireSingleInstance()
+        {
+            if (KernelUtil.IsWindows)
+            {
+                instanceMutex = new Mutex(true, "DradaLor.SingleInstance", out bool createdNew);
+                return createdNew;
+            }
+            // Mono's named mutexes are process-local, so elsewhere a file lock held until exit stands for it.
+            var fd = open(Path.Combine(Path.GetTempPath(), $"DradaLor-{Environment.UserName}.lock"), O_RDWR | O_CREAT, 0x180);
+            return fd >= 0 && flock(fd, LOCK_EX | LOCK_NB) == 0;
+        }
+
+        private const int O_RDWR = 0x2;
+        private const int O_CREAT = 0x40;
+        private const int LOCK_EX = 2;
+        private const int LOCK_NB = 4;
+
+        [DllImport("libc", SetLastError = true)]
+        private static extern int open(string path, int flags, int mode);
+
+        [DllImport("libc")]
+        private static extern int flock(int fd, int operation);
 
         private static string AssemblyName
         {
