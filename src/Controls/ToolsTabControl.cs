@@ -145,7 +145,7 @@ namespace DradaLor.Controls
         }
 
         /// <summary>Закрытый ключ с тем же идентификатором, что у сертификата</summary>
-        private static PrivateKey FindPrivateKey(IEnumerable<P11Object> keys, X509PublicKeyCertificate certificate)
+        internal static PrivateKey FindPrivateKey(IEnumerable<P11Object> keys, X509PublicKeyCertificate certificate)
         {
             return keys.OfType<PrivateKey>().FirstOrDefault(k => k.Id.Value != null && certificate.Id.Value != null && k.Id.Value.SequenceEqual(certificate.Id.Value));
         }
