@@ -6,7 +6,6 @@ using System.Net;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using NLog;
-using PkiClientManifest = DradaLor.Updating.Entities.PkiClientManifest;
 
 namespace DradaLor.Updating
 {
@@ -44,7 +43,7 @@ namespace DradaLor.Updating
                 string xml;
                 using (var client = new WebClient())
                     xml = await client.DownloadStringTaskAsync(new Uri(manifestUrl));
-                var manifest = (PkiClientManifest)new XmlSerializer(typeof(PkiClientManifest)).Deserialize(new StringReader(xml));
+                var manifest = (Entities.PkiClientManifest)new XmlSerializer(typeof(Entities.PkiClientManifest)).Deserialize(new StringReader(xml));
                 Version refused;
                 var minVersion = Version.TryParse(lastVersionForUpdate, out refused) && refused > currentVersion ? refused : currentVersion;
                 distribution = manifest.Distributions?.Distribution?
