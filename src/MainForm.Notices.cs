@@ -186,13 +186,13 @@ namespace DradaLor
 
         private void updater_CheckingFailed(object sender, UpdateErrorEventArgs e)
         {
-            if (AskNotice(Resources.Updating_CheckingUpdateFailed, Resources.Updating_Retry, "Закрыть") == 0)
+            if (AskNotice(Resources.Updating_CheckingUpdateFailed, Resources.Updating_Retry, Resources.Updating_Hide) == 0)
                 CheckUpdates();
         }
 
         private void updater_DownloadFailed(object sender, UpdateErrorEventArgs e)
         {
-            if (AskNotice(Resources.Updating_DownloadFailed, Resources.Updating_Retry, "Закрыть") == 0)
+            if (AskNotice(Resources.Updating_DownloadFailed, Resources.Updating_Retry, Resources.Updating_Hide) == 0)
             {
                 var task = updater.DownloadAsync(offeredDistribution);
             }
@@ -201,7 +201,7 @@ namespace DradaLor
         private void updater_Downloaded(object sender, UpdateDownloadedEventArgs e)
         {
             var setup = Directory.GetFiles(e.InstallDirectoryPath, "setup*", SearchOption.AllDirectories).FirstOrDefault();
-            var choice = AskNotice(Resources.Updating_Ready, "Установить", Resources.Updating_ManualExecute, "Закрыть");
+            var choice = AskNotice(Resources.Updating_Ready, "Установить", Resources.Updating_ManualExecute, Resources.Updating_Hide);
             try
             {
                 if (choice == 0)
