@@ -268,8 +268,13 @@ namespace DradaLor
 
         private void renameContainerMenuItem_Click(object sender, EventArgs e)
         {
+            var node = tvContainers.SelectedNode;
+            if (node == null || node.Parent != null || !(node.Tag is ContainerPresentation))
+                return;
+            // Правится метка контейнера, а не показанное имя владельца
+            node.Text = ((ContainerPresentation)node.Tag).Certificate.Label.StringValue;
             tvContainers.LabelEdit = true;
-            tvContainers.SelectedNode?.BeginEdit();
+            node.BeginEdit();
         }
 
         private void tvContainers_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
@@ -279,20 +284,19 @@ namespace DradaLor
 
         private void tvContainers_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
-            if (string.IsNullOrWhiteSpace(e.Label))
+            // Дерево перестраивается после правки, показывая имя контейнера с новой меткой
+            e.CancelEdit = true;
+            if (!string.IsNullOrWhiteSpace(e.Label))
             {
-                e.CancelEdit = true;
-                return;
-            }
-            try
-            {
-                RenameContainer(SelectedToken, (IContainerPresentation)e.Node.Tag, e.Label);
-                logger.Info($"Контейнер переименован в «{e.Label}»");
-            }
-            catch (Exception excp)
-            {
-                e.CancelEdit = true;
-                ShowError(excp);
+                try
+                {
+                    RenameContainer(SelectedToken, (IContainerPresentation)e.Node.Tag, e.Label);
+                    logger.Info($"Контейнер переименован в «{e.Label}»");
+                }
+                catch (Exception excp)
+                {
+                    ShowError(excp);
+                }
             }
             BeginInvoke((Action)(() => refreshContainersMenuItem_Click(this, EventArgs.Empty)));
         }
@@ -338,7 +342,7 @@ namespace DradaLor
                 return;
             try
             {
-                var address = FindReissueAddress(GetCommonName(new X509CertificateParser().ReadCertificate(certificate.Value.Value).IssuerDN));
+                var address = FindReissueAddress(GetCommonName(new CertificatePresentation(certificate).BouncyCertificate.IssuerDN));
                 if (address == null)
                     MessageBox.Show(this, Resources.CaNonAvailable, Resources.Warning, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 else
