@@ -190,10 +190,10 @@ namespace DradaLor.Controls
             {
                 var info = VerifyFile(tbVerifyFile.Text, tbSignature.Text);
                 var message = info.IsValidSignature ? Resources.ValidSignatureMessage : Resources.InvalidSignatureMessage;
-                ShowInfo(lvVerifyInfo, Resources.VerifySignatureForm_Signature, message, Resources.Certificate_Owner, info.CertificateOwner,
+                ShowInfo(lvVerifyInfo, Resources.VerifySignatureForm_Validity, message, Resources.Certificate_Owner, info.CertificateOwner,
                     Resources.Certificate_Subject, info.CertificateSubject, Resources.Certificate_Issuer, info.CertificateIssuer,
-                    Resources.Certificate_SerialNumber, info.CertificateSerial,
-                    Resources.VerifySignatureForm_Validity, $"{info.CertificateNotBefore.ToLocalTime()} - {info.CertificateNotAfter.ToLocalTime()}");
+                    Resources.Certificate_SerialNumber, info.CertificateSerial, Resources.Certificate_NotBefore, info.CertificateNotBefore.ToLocalTime(),
+                    Resources.Certificate_NotAfter, info.CertificateNotAfter.ToLocalTime());
                 MessageBox.Show(this, message, info.IsValidSignature ? Resources.Success : Resources.Warning, MessageBoxButtons.OK,
                     info.IsValidSignature ? MessageBoxIcon.Information : MessageBoxIcon.Warning);
             }
