@@ -285,7 +285,6 @@ namespace DradaLor
         private void tvContainers_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
             // Дерево перестраивается после правки, показывая имя контейнера с новой меткой
-            e.CancelEdit = true;
             if (!string.IsNullOrWhiteSpace(e.Label))
             {
                 try
