@@ -383,8 +383,15 @@ namespace DradaLor
                 {
                     foreach (var certificate in token.FindObjects(CKO.CERTIFICATE).OfType<X509PublicKeyCertificate>())
                     {
-                        var presentation = new CertificatePresentation(certificate);
-                        tvCertificates.Nodes.Add(NewNode(presentation.DisplayName, "certificate.png", presentation));
+                        try
+                        {
+                            var presentation = new CertificatePresentation(certificate);
+                            tvCertificates.Nodes.Add(NewNode(presentation.DisplayName, "certificate.png", presentation));
+                        }
+                        catch (UnsupportedCertificateException excp)
+                        {
+                            logger.Warn(excp, $"Сертификат «{certificate.Label.StringValue}» не удалось разобрать");
+                        }
                     }
                 }
             }
@@ -451,25 +458,12 @@ namespace DradaLor
             if (certificate == null)
                 throw new UnsupportedCertificateException("Файл не содержит сертификата");
 
-            var label = GetCommonName(certificate.SubjectDN) ?? string.Empty;
-            var id = GetCertificateId(certificate);
-            if (!trusted)
-            {
-                token.CreateObject(NewCertificateObject(certificate, label, id, X509PublicKeyCertificate.CategoryTokenUser));
-                return;
-            }
-            var obj = NewCertificateObject(certificate, label, id, X509PublicKeyCertificate.CategoryAuthority);
-            obj.Trusted.Value = true;
-            try
-            {
-                token.CreateObject(obj);
-            }
-            catch (TokenException e)
-            {
-                // Признак доверия ставит только администратор; сертификат остаётся в категории УЦ
-                logger.Warn(e, "Токен не принял признак доверия сертификата");
-                token.CreateObject(NewCertificateObject(certificate, label, id, X509PublicKeyCertificate.CategoryAuthority));
-            }
+            var obj = NewCertificateObject(certificate, GetCommonName(certificate.SubjectDN) ?? string.Empty, GetCertificateId(certificate),
+                trusted ? X509PublicKeyCertificate.CategoryAuthority : X509PublicKeyCertificate.CategoryTokenUser);
+            // Признак доверия (CKA_TRUSTED) по PKCS#11 ставит только администратор
+            if (trusted && token.IsSoLoggedIn)
+                obj.Trusted.Value = true;
+            token.CreateObject(obj);
         }
 
         private void viewCertificateMenuItem_Click(object sender, EventArgs e)

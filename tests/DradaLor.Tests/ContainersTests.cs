@@ -110,6 +110,7 @@ namespace DradaLor.Tests
             Assert.Equal(X509PublicKeyCertificate.CategoryAuthority, categories["Тестовый УЦ"]);
             Assert.Equal(X509PublicKeyCertificate.CategoryTokenUser, categories["Личный"]);
             Assert.Equal(2, categories.Count);
+            Assert.Equal(2, token.FindObjects(CKO.CERTIFICATE).Length);
         }
 
         [Fact]
