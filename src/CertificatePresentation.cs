@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Linq;
 using System.Security.Cryptography;
@@ -22,6 +23,21 @@ namespace DradaLor
         private static readonly string[] IdentificationKinds =
         {
             "Лично", "Удалённо с использованием квалифицированной подписи", "Удалённо по паспорту с биометрией", "Удалённо через ЕСИА и ЕБС"
+        };
+
+        private static readonly DerObjectIdentifier InnOid = new DerObjectIdentifier("1.2.643.3.131.1.1");
+        private static readonly DerObjectIdentifier InnLEOid = new DerObjectIdentifier("1.2.643.100.4");
+        private static readonly DerObjectIdentifier OgrnOid = new DerObjectIdentifier("1.2.643.100.1");
+        private static readonly DerObjectIdentifier OgrnipOid = new DerObjectIdentifier("1.2.643.100.5");
+        private static readonly DerObjectIdentifier SnilsOid = new DerObjectIdentifier("1.2.643.100.3");
+
+        /// <summary>
+        /// Names for the Russian subject fields, so that Subject and Issuer read "ИНН=..." instead of
+        /// the OID.
+        /// </summary>
+        private static readonly IDictionary NameSymbols = new Hashtable(X509Name.DefaultSymbols)
+        {
+            { InnOid, "ИНН" }, { InnLEOid, "ИНН ЮЛ" }, { OgrnOid, "ОГРН" }, { OgrnipOid, "ОГРНИП" }, { SnilsOid, "СНИЛС" }
         };
 
         [Browsable(false)]
@@ -60,13 +76,13 @@ namespace DradaLor
         [LocalizedDisplayName("Certificate_Subject"), LocalizedCategory("Category_Common")]
         public string Subject
         {
-            get { return BouncyCertificate.SubjectDN.ToString(); }
+            get { return BouncyCertificate.SubjectDN.ToString(false, NameSymbols); }
         }
 
         [LocalizedDisplayName("Certificate_Issuer"), LocalizedCategory("Category_Common")]
         public string Issuer
         {
-            get { return BouncyCertificate.IssuerDN.ToString(); }
+            get { return BouncyCertificate.IssuerDN.ToString(false, NameSymbols); }
         }
 
         [LocalizedDisplayName("Certificate_NotBefore"), LocalizedCategory("Category_Common")]
@@ -84,31 +100,31 @@ namespace DradaLor
         [LocalizedDisplayName("Certificate_Inn"), LocalizedCategory("Category_Common")]
         public string Inn
         {
-            get { return GetSubjectValue(new DerObjectIdentifier("1.2.643.3.131.1.1")); }
+            get { return GetSubjectValue(InnOid); }
         }
 
         [LocalizedDisplayName("Certificate_InnLE"), LocalizedCategory("Category_Common")]
         public string InnLE
         {
-            get { return GetSubjectValue(new DerObjectIdentifier("1.2.643.100.4")); }
+            get { return GetSubjectValue(InnLEOid); }
         }
 
         [DisplayName("ОГРН"), LocalizedCategory("Category_Common")]
         public string Ogrn
         {
-            get { return GetSubjectValue(new DerObjectIdentifier("1.2.643.100.1")); }
+            get { return GetSubjectValue(OgrnOid); }
         }
 
         [LocalizedDisplayName("Certificate_Ogrnip"), LocalizedCategory("Category_Common")]
         public string Ogrnip
         {
-            get { return GetSubjectValue(new DerObjectIdentifier("1.2.643.100.5")); }
+            get { return GetSubjectValue(OgrnipOid); }
         }
 
         [LocalizedDisplayName("Certificate_Snils"), LocalizedCategory("Category_Common")]
         public string Snils
         {
-            get { return GetSubjectValue(new DerObjectIdentifier("1.2.643.100.3")); }
+            get { return GetSubjectValue(SnilsOid); }
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using DradaLor.Properties;
 using Net.Sf.Pkcs11;
@@ -51,13 +52,13 @@ namespace DradaLor
         [LocalizedDisplayName("Key_StartDate"), LocalizedCategory("Category_Common")]
         public string StartDate
         {
-            get { return Key.StartDate.Value.ToString(DATE_TIME_FORMAT); }
+            get { return FormatDate(Key.StartDate.Value); }
         }
 
         [LocalizedDisplayName("Key_EndDate"), LocalizedCategory("Category_Common")]
         public string EndDate
         {
-            get { return Key.EndDate.Value.ToString(DATE_TIME_FORMAT); }
+            get { return FormatDate(Key.EndDate.Value); }
         }
 
         [LocalizedDisplayName("Key_Derive"), LocalizedCategory("Category_Extended"), TypeConverter(typeof(YesNoBoolConverter))]
@@ -93,6 +94,14 @@ namespace DradaLor
         protected KeyPresentation(TKey key)
         {
             Key = key;
+        }
+
+        /// <summary>
+        /// A date the token does not hold shows as an empty cell.
+        /// </summary>
+        private static string FormatDate(DateTime date)
+        {
+            return date == DateTime.MinValue ? string.Empty : date.ToString(DATE_TIME_FORMAT);
         }
     }
 }

@@ -70,6 +70,7 @@ namespace DradaLor.Tests
             Assert.Equal("Лично", presentation.IdentificationKind);
             Assert.Equal("1A2B", presentation.SerialNumber);
             Assert.Equal("CN=Test CA", presentation.Issuer);
+            Assert.Contains("ИНН=771234567890", presentation.Subject);
             Assert.Equal(Resources.Rsa, presentation.PublicKeyType);
             Assert.Equal(Utils.ToHexString(System.Security.Cryptography.SHA1.Create().ComputeHash(der)), presentation.Thumbprint);
             // The grid leaves out the subject fields the certificate lacks.
