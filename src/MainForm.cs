@@ -261,7 +261,10 @@ namespace DradaLor
             try
             {
                 var token = slot.Token;
-                return token != null ? token.TokenInfo.Label : Resources.NoCard;
+                if (token == null)
+                    return Resources.NoCard;
+                var label = token.TokenInfo.Label;
+                return string.IsNullOrEmpty(label) ? slot.SlotInfo.SlotDescription : label;
             }
             catch (Exception e)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -35,9 +36,23 @@ namespace DradaLor
             var settings = AppSettings.Default;
             if (!settings.IsUpgradedFromPrevious)
             {
-                settings.Upgrade();
+                try
+                {
+                    settings.Upgrade();
+                }
+                catch (Exception e)
+                {
+                    logger.Error(e, "Не удалось перенести настройки предыдущей версии");
+                }
                 settings.IsUpgradedFromPrevious = true;
                 settings.Save();
+            }
+
+            // Mono saves a string setting that was only read as an empty value, so each is assigned once.
+            foreach (SettingsProperty property in settings.Properties)
+            {
+                if (property.PropertyType == typeof(string))
+                    settings[property.Name] = settings[property.Name];
             }
 
             TokenManager tokenManager;
@@ -67,8 +82,10 @@ namespace DradaLor
                 return createdNew;
             }
             // Mono's named mutexes are process-local, so elsewhere a file lock held until exit stands for it.
-            var fd = open(Path.Combine(Path.GetTempPath(), $"DradaLor-{Environment.UserName}.lock"), O_RDWR | O_CREAT, 0x180);
-            return fd >= 0 && flock(fd, LOCK_EX | LOCK_NB) == 0;
+            var folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            Directory.CreateDirectory(folder);
+            var fd = open(Path.Combine(folder, "DradaLor.lock"), O_RDWR | O_CREAT, 0x180);
+            return fd < 0 || flock(fd, LOCK_EX | LOCK_NB) == 0;
         }
 
         private const int O_RDWR = 0x2;
