@@ -81,14 +81,19 @@ namespace DradaLor
 
         internal void AddData(Token token, string label, string value)
         {
+            token.CreateObject(NewData(token.IsLoggedIn, label, "DradaLor", value));
+            logger.Info($"Добавлен объект данных {label}");
+        }
+
+        private static Data NewData(bool isPrivate, string label, string application, string value)
+        {
             var data = new Data();
             data.Token.Value = true;
-            data.Private.Value = token.IsLoggedIn;
+            data.Private.Value = isPrivate;
             data.Label.StringValue = label;
-            data.Application.StringValue = "DradaLor";
+            data.Application.StringValue = application ?? string.Empty;
             data.Value.Value = Encoding.UTF8.GetBytes(value);
-            token.CreateObject(data);
-            logger.Info($"Добавлен объект данных {label}");
+            return data;
         }
 
         private void editDataMenuItem_Click(object sender, EventArgs e)
@@ -116,12 +121,21 @@ namespace DradaLor
         /// <summary>Записывает на токен изменённые метку и значение</summary>
         internal void EditData(Token token, Data data, string label, string value)
         {
-            if (label != data.Label.StringValue)
+            if (value == FormatDataValue(data.Value.Value))
+            {
+                if (label == data.Label.StringValue)
+                    return;
                 data.Label.StringValue = label;
-            if (value != FormatDataValue(data.Value.Value))
-                data.Value.Value = Encoding.UTF8.GetBytes(value);
-            if (data.Label.IsModified || data.Value.IsModified)
                 token.UpdateObject(data);
+                return;
+            }
+            // Значение объекта данных токен менять не даёт (CKR_ATTRIBUTE_READ_ONLY): объект пересоздаётся
+            var replacement = NewData(data.Private.Value, label, data.Application.StringValue, value);
+            if (data.ObjectId.Value != null && data.ObjectId.Value.Length > 0)
+                replacement.ObjectId.Value = data.ObjectId.Value;
+            token.CreateObject(replacement);
+            token.DestroyObject(data);
+            logger.Info($"Объект данных {label} пересоздан с новым значением");
         }
 
         private void deleteDataMenuItem_Click(object sender, EventArgs e)

@@ -118,6 +118,7 @@ namespace DradaLor.Tests
             using (var form = fixture.NewMainForm())
             {
                 var lvData = Field<ListView>(form, "lvData");
+                GC.KeepAlive(lvData.Handle);
                 form.AddData(token, "note", "привет");
                 Call(form, "refreshDataMenuItem_Click");
                 var item = lvData.Items.Cast<ListViewItem>().Single();
@@ -129,6 +130,10 @@ namespace DradaLor.Tests
                 Call(form, "refreshDataMenuItem_Click");
                 item = lvData.Items.Cast<ListViewItem>().Single();
                 Assert.Equal(new[] { "note2", "мир" }, item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
+                form.EditData(token, (Data)item.Tag, "note3", "мир");
+                Call(form, "refreshDataMenuItem_Click");
+                item = lvData.Items.Cast<ListViewItem>().Single();
+                Assert.Equal(new[] { "note3", "мир" }, item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
 
                 token.DestroyObject((Data)item.Tag);
                 Call(form, "refreshDataMenuItem_Click");
