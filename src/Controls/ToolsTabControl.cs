@@ -119,6 +119,7 @@ namespace DradaLor.Controls
             listView.Items.Clear();
             for (int i = 0; i < rows.Length; i += 2)
                 listView.Items.Add(new ListViewItem(new[] { (string)rows[i], Convert.ToString(rows[i + 1]) }));
+            listView.AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
         }
 
         public void RefreshContent()
