@@ -101,7 +101,7 @@ namespace DradaLor
         {
             var days = certificate.RemainingDays == 0 ? Resources.ExpiringCertificates_Today
                 : certificate.RemainingDays == 1 ? Resources.ExpiringCertificates_Tomorrow
-                : string.Format(Resources.ExpiringCertificates_AfterDays, certificate.RemainingDays);
+                : string.Format(Resources.ExpiringCertificates_AfterDays, certificate.RemainingDays).TrimEnd('.');
             var notice = new NoticeForm(string.Format(Resources.ExpiringCertificatesMessage, certificate.Name, days),
                 Resources.ExpiringCertificates_Remind, Resources.ExpiringCertificates_DontRemind, Resources.ExpiringCertificates_Reissue);
             var area = Screen.PrimaryScreen.WorkingArea;

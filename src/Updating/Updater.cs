@@ -40,9 +40,11 @@ namespace DradaLor.Updating
             Distribution distribution;
             try
             {
-                string xml;
-                using (var client = new WebClient())
-                    xml = await client.DownloadStringTaskAsync(new Uri(manifestUrl));
+                var xml = await Task.Run(() =>
+                {
+                    using (var client = new WebClient())
+                        return client.DownloadString(manifestUrl);
+                });
                 var manifest = (Entities.PkiClientManifest)new XmlSerializer(typeof(Entities.PkiClientManifest)).Deserialize(new StringReader(xml));
                 Version refused;
                 var minVersion = Version.TryParse(lastVersionForUpdate, out refused) && refused > currentVersion ? refused : currentVersion;
@@ -74,8 +76,11 @@ namespace DradaLor.Updating
                 var uri = new Uri(new Uri(manifestUrl), distribution.Url);
                 directory = Path.Combine(Path.GetTempPath(), "DradaLor-" + distribution.Version);
                 var file = directory + Path.GetExtension(uri.AbsolutePath);
-                using (var client = new WebClient())
-                    await client.DownloadFileTaskAsync(uri, file);
+                await Task.Run(() =>
+                {
+                    using (var client = new WebClient())
+                        client.DownloadFile(uri, file);
+                });
                 if (Directory.Exists(directory))
                     Directory.Delete(directory, true);
                 ZipFile.ExtractToDirectory(file, directory);
