@@ -91,10 +91,10 @@ namespace DradaLor
                 errorProvider.SetError(field.Item2, error ?? string.Empty);
                 valid &= error == null;
             }
-            if (valid)
-                Subject = BuildSubject(fields.Select(f => new KeyValuePair<DerObjectIdentifier, string>(f.Item1, GetValue(f.Item2))));
-            else
-                DialogResult = DialogResult.None;
+            if (!valid)
+                return;
+            Subject = BuildSubject(fields.Select(f => new KeyValuePair<DerObjectIdentifier, string>(f.Item1, GetValue(f.Item2))));
+            DialogResult = DialogResult.OK;
         }
 
         private void AddField(DerObjectIdentifier oid, string caption, Control control)
@@ -133,7 +133,6 @@ namespace DradaLor
             this.AddField(OgrnOid, "ОГРН", new TextBox());
             int top = 12 + this.fields.Count * 27 + 8;
             this.errorProvider.ContainerControl = this;
-            this.btnOk.DialogResult = DialogResult.OK;
             this.btnOk.Location = new Point(284, top);
             this.btnOk.Size = new Size(75, 23);
             this.btnOk.Text = "OK";

@@ -137,8 +137,8 @@ namespace DradaLor
             else if (mode == Mode.GenerateKeyPair && cbParameter.SelectedItem == null)
                 error = Resources.Validating_RequiredField;
             lbError.Text = error;
-            if (error != null)
-                DialogResult = DialogResult.None;
+            if (error == null)
+                DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
@@ -164,27 +164,26 @@ namespace DradaLor
             this.cbMechanism.Name = "cbMechanism";
             this.cbMechanism.SelectedIndexChanged += new EventHandler(this.cbMechanism_SelectedIndexChanged);
             this.lbParameter.AutoSize = true;
-            this.lbParameter.Location = new Point(12, 42);
+            this.lbParameter.Location = new Point(12, 69);
             this.cbParameter.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.cbParameter.Location = new Point(140, 39);
+            this.cbParameter.Location = new Point(140, 66);
             this.cbParameter.Size = new Size(248, 21);
             this.cbParameter.Name = "cbParameter";
             this.lbLabel.AutoSize = true;
-            this.lbLabel.Location = new Point(12, 69);
+            this.lbLabel.Location = new Point(12, 42);
             this.lbLabel.Text = Resources.Label;
-            this.tbLabel.Location = new Point(140, 66);
+            this.tbLabel.Location = new Point(140, 39);
             this.tbLabel.Size = new Size(248, 20);
             this.tbLabel.Name = "tbLabel";
             this.lbValue.AutoSize = true;
-            this.lbValue.Location = new Point(12, 42);
+            this.lbValue.Location = new Point(12, 69);
             this.lbValue.Text = "Значение (HEX)";
-            this.tbValue.Location = new Point(140, 39);
+            this.tbValue.Location = new Point(140, 66);
             this.tbValue.Size = new Size(248, 20);
             this.tbValue.Name = "tbValue";
             this.lbError.ForeColor = Color.Red;
             this.lbError.Location = new Point(12, 94);
             this.lbError.Size = new Size(376, 30);
-            this.btnOk.DialogResult = DialogResult.OK;
             this.btnOk.Location = new Point(232, 128);
             this.btnOk.Size = new Size(75, 23);
             this.btnOk.Text = "OK";

@@ -124,11 +124,17 @@ namespace DradaLor
         /// <summary>Генерирует ключевую пару в фоне, пока показано окно ожидания</summary>
         internal KeyPair GenerateKeyPair(Token token, CKM mechanism, string label, ulong modulusBits, byte[] parameters)
         {
-            var task = Task.Run(() => token.GenerateKeyPair(mechanism, label, NewKeyId(), modulusBits, parameters));
+            Task<KeyPair> task = null;
             using (var busyForm = new BusyForm { StartPosition = FormStartPosition.CenterParent })
             {
                 busyForm.Controls.Find("busyLabel", true)[0].Text = Resources.BusyMessage;
-                busyForm.Shown += (s, e) => task.ContinueWith(t => busyForm.Close(), TaskScheduler.FromCurrentSynchronizationContext());
+                busyForm.Shown += (s, e) =>
+                {
+                    // Окно рисуется до начала генерации: пока она идёт, обращения к токену из окна ждут её
+                    busyForm.Refresh();
+                    task = Task.Run(() => token.GenerateKeyPair(mechanism, label, NewKeyId(), modulusBits, parameters));
+                    task.ContinueWith(t => busyForm.Close(), TaskScheduler.FromCurrentSynchronizationContext());
+                };
                 busyForm.ShowDialog(this);
             }
             return task.GetAwaiter().GetResult();
