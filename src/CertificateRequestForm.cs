@@ -27,8 +27,8 @@ namespace DradaLor
             { OgrnOid, new[] { 13, 15 } }
         };
 
-        private readonly List<Tuple<DerObjectIdentifier, Control>> fields = new List<Tuple<DerObjectIdentifier, Control>>();
-        private ErrorProvider errorProvider;
+        private readonly List<Tuple<DerObjectIdentifier, string, Control>> fields = new List<Tuple<DerObjectIdentifier, string, Control>>();
+        private Label lbError;
         private Button btnOk;
         private Button btnCancel;
 
@@ -84,16 +84,16 @@ namespace DradaLor
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            bool valid = true;
             foreach (var field in fields)
             {
-                var error = CheckField(field.Item1, GetValue(field.Item2));
-                errorProvider.SetError(field.Item2, error ?? string.Empty);
-                valid &= error == null;
-            }
-            if (!valid)
+                var error = CheckField(field.Item1, GetValue(field.Item3));
+                if (error == null)
+                    continue;
+                lbError.Text = field.Item2 + ": " + error;
+                field.Item3.Focus();
                 return;
-            Subject = BuildSubject(fields.Select(f => new KeyValuePair<DerObjectIdentifier, string>(f.Item1, GetValue(f.Item2))));
+            }
+            Subject = BuildSubject(fields.Select(f => new KeyValuePair<DerObjectIdentifier, string>(f.Item1, GetValue(f.Item3))));
             DialogResult = DialogResult.OK;
         }
 
@@ -105,7 +105,7 @@ namespace DradaLor
             control.Size = new Size(260, 20);
             Controls.Add(new Label { Text = caption, AutoSize = true, Location = new Point(12, top + 3) });
             Controls.Add(control);
-            fields.Add(Tuple.Create(oid, control));
+            fields.Add(Tuple.Create(oid, caption, control));
         }
 
         private static ComboBox NewList(string resource, string selectedCode)
@@ -118,7 +118,7 @@ namespace DradaLor
 
         private void InitializeComponent()
         {
-            this.errorProvider = new ErrorProvider();
+            this.lbError = new Label();
             this.btnOk = new Button();
             this.btnCancel = new Button();
             this.SuspendLayout();
@@ -131,8 +131,10 @@ namespace DradaLor
             this.AddField(InnOid, "ИНН", new TextBox());
             this.AddField(SnilsOid, "СНИЛС", new TextBox());
             this.AddField(OgrnOid, "ОГРН", new TextBox());
-            int top = 12 + this.fields.Count * 27 + 8;
-            this.errorProvider.ContainerControl = this;
+            int top = 12 + this.fields.Count * 27 + 30;
+            this.lbError.ForeColor = Color.Red;
+            this.lbError.Location = new Point(12, top - 26);
+            this.lbError.Size = new Size(428, 20);
             this.btnOk.Location = new Point(284, top);
             this.btnOk.Size = new Size(75, 23);
             this.btnOk.Text = "OK";
@@ -145,6 +147,7 @@ namespace DradaLor
             this.AcceptButton = this.btnOk;
             this.CancelButton = this.btnCancel;
             this.ClientSize = new Size(470, top + 35);
+            this.Controls.Add(this.lbError);
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.btnCancel);
             this.Text = "Запрос на сертификат";
