@@ -41,7 +41,7 @@ namespace DradaLor
         }
 
         /// <summary>Строки ресурса вида «код;название»</summary>
-        internal static IEnumerable<string[]> ReadList(string resource)
+        private static IEnumerable<string[]> ReadList(string resource)
         {
             return (resource ?? string.Empty).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Split(';')).Where(p => p.Length > 1);
         }
