@@ -133,7 +133,7 @@ namespace DradaLor
                     // Окно рисуется до начала генерации: пока она идёт, обращения к токену из окна ждут её
                     busyForm.Refresh();
                     task = Task.Run(() => token.GenerateKeyPair(mechanism, label, NewKeyId(), modulusBits, parameters));
-                    task.ContinueWith(t => busyForm.Close(), TaskScheduler.FromCurrentSynchronizationContext());
+                    task.ContinueWith(t => busyForm.BeginInvoke(new Action(busyForm.Close)));
                 };
                 busyForm.ShowDialog(this);
             }

@@ -7,6 +7,9 @@ using DradaLor.Properties;
 using Net.Sf.Pkcs11;
 using Xunit;
 
+// WinForms under Mono hangs when controls are made on several threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DradaLor.Tests
 {
     /// <summary>A SoftHSM2 library in a temporary token folder, shared by the tests that need a token.</summary>
