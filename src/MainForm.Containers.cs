@@ -76,16 +76,7 @@ namespace DradaLor
 
         private void tvContainers_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            var token = SelectedToken;
-            bool loggedIn = false;
-            try
-            {
-                loggedIn = token != null && token.IsLoggedIn;
-            }
-            catch (Exception excp)
-            {
-                logger.Error(excp);
-            }
+            bool loggedIn = IsSelectedTokenLoggedIn();
             var container = SelectedContainer;
             addContainerMenuItem.Enabled = loggedIn;
             viewContainerMenuItem.Enabled = extendContainerMenuItem.Enabled = container != null;

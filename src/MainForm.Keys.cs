@@ -55,16 +55,7 @@ namespace DradaLor
 
         private void tvKeys_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            var token = SelectedToken;
-            bool loggedIn = false;
-            try
-            {
-                loggedIn = token != null && token.IsLoggedIn;
-            }
-            catch (Exception excp)
-            {
-                logger.Error(excp);
-            }
+            bool loggedIn = IsSelectedTokenLoggedIn();
             var tag = tvKeys.SelectedNode?.Tag;
             storeKeyMenuItem.Enabled = generateKeyMenuItem.Enabled = generateKeyPairMenuItem.Enabled = loggedIn;
             viewKeyMenuItem.Enabled = deleteKeyMenuItem.Enabled = tag != null;

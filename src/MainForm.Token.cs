@@ -9,20 +9,6 @@ namespace DradaLor
 {
     public partial class MainForm
     {
-        /// <summary>Выполнен ли вход на выбранный токен (false без токена и при ошибке)</summary>
-        private bool IsSelectedTokenLoggedIn()
-        {
-            try
-            {
-                return SelectedToken?.IsLoggedIn ?? false;
-            }
-            catch (Exception e)
-            {
-                logger.Error(e);
-                return false;
-            }
-        }
-
         partial void UpdateTokenMenuItems()
         {
             bool hasToken = SelectedToken != null;

@@ -402,18 +402,24 @@ namespace DradaLor
                 miHistoryUpdate_Click(this, EventArgs.Empty);
         }
 
-        private void UpdateLoginMenuItems()
+        /// <summary>Выполнен ли вход на выбранный токен (false без токена и при ошибке)</summary>
+        private bool IsSelectedTokenLoggedIn()
         {
-            var token = SelectedToken;
-            bool loggedIn = false;
             try
             {
-                loggedIn = token != null && token.IsLoggedIn;
+                return SelectedToken?.IsLoggedIn ?? false;
             }
             catch (Exception e)
             {
                 logger.Error(e);
+                return false;
             }
+        }
+
+        private void UpdateLoginMenuItems()
+        {
+            var token = SelectedToken;
+            bool loggedIn = IsSelectedTokenLoggedIn();
             foreach (var item in new[] { loginMenuItem, dataLoginMenuItem, containersLoginMenuItem, keysLoginMenuItem, certificatesLoginMenuItem, miHistoryLogin })
                 item.Enabled = token != null && !loggedIn;
             foreach (var item in new[] { logoutMenuItem, dataLogoutMenuItem, containersLogoutMenuItem, keysLogoutMenuItem, certificatesLogoutMenuItem, miHistoryLogout })

@@ -31,11 +31,7 @@ namespace DradaLor
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            Pin = new SecureString();
-            foreach (var c in tbPin.Text)
-                Pin.AppendChar(c);
-            Pin.MakeReadOnly();
-            tbPin.Clear();
+            Pin = DialogLayout.ToSecureString(tbPin);
         }
 
         private void InitializeComponent()
