@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Net.Sf;
 using Net.Sf.Pkcs11;
@@ -17,6 +16,7 @@ using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.X509;
 using Xunit;
+using static DradaLor.Tests.Reflect;
 
 namespace DradaLor.Tests
 {
@@ -28,16 +28,6 @@ namespace DradaLor.Tests
         public ContainersTests(SoftHsmFixture fixture)
         {
             this.fixture = fixture;
-        }
-
-        private static void Call(MainForm form, string handler, params object[] args)
-        {
-            typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args.Length == 0 ? new object[] { form, EventArgs.Empty } : args);
-        }
-
-        private static T Field<T>(MainForm form, string name)
-        {
-            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
         private static X509Certificate SelfSigned(string commonName, out AsymmetricKeyParameter privateKey)
@@ -78,7 +68,7 @@ namespace DradaLor.Tests
             MainForm.ImportPkcs12(token, pfx.ToArray(), "secret".ToCharArray());
 
             var form = fixture.NewMainForm();
-            Call(form, "refreshContainersMenuItem_Click");
+            Handle(form, "refreshContainersMenuItem_Click");
             var node = Field<TreeView>(form, "tvContainers").Nodes.Cast<TreeNode>().Single();
             var container = (ContainerPresentation)node.Tag;
             Assert.Equal(2, node.Nodes.Count);
@@ -104,7 +94,7 @@ namespace DradaLor.Tests
             Assert.Throws<UnsupportedCertificateException>(() => MainForm.ImportCertificate(token, new byte[] { 1, 2, 3, 4 }, false));
 
             var form = fixture.NewMainForm();
-            Call(form, "refreshCertificatesMenuItem_Click");
+            Handle(form, "refreshCertificatesMenuItem_Click");
             var categories = Field<TreeView>(form, "tvCertificates").Nodes.Cast<TreeNode>()
                 .ToDictionary(n => ((CertificatePresentation)n.Tag).Certificate.Label.StringValue, n => ((CertificatePresentation)n.Tag).Certificate.CertificateCategory.Value);
             Assert.Equal(X509PublicKeyCertificate.CategoryAuthority, categories["Тестовый УЦ"]);

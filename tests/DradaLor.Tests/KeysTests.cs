@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DradaLor.Properties;
 using Net.Sf.Pkcs11;
@@ -10,6 +9,7 @@ using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Pkcs;
 using Xunit;
+using static DradaLor.Tests.Reflect;
 
 namespace DradaLor.Tests
 {
@@ -34,9 +34,8 @@ namespace DradaLor.Tests
 
         private static List<TreeNode> RefreshKeys(MainForm form)
         {
-            typeof(MainForm).GetMethod("refreshKeysMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
-            var tree = (TreeView)typeof(MainForm).GetField("tvKeys", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-            return tree.Nodes.Cast<TreeNode>().ToList();
+            Handle(form, "refreshKeysMenuItem_Click");
+            return Field<TreeView>(form, "tvKeys").Nodes.Cast<TreeNode>().ToList();
         }
 
         [Fact]

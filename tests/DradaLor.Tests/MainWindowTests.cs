@@ -8,6 +8,7 @@ using Net.Sf;
 using Net.Sf.Pkcs11;
 using Net.Sf.Pkcs11.Wrapper;
 using Xunit;
+using static DradaLor.Tests.Reflect;
 using static DradaLor.Tests.SoftHsmFixture;
 
 namespace DradaLor.Tests
@@ -22,16 +23,6 @@ namespace DradaLor.Tests
         public MainWindowTests(SoftHsmFixture fixture)
         {
             this.fixture = fixture;
-        }
-
-        private static object Call(object target, string name, params object[] args)
-        {
-            return target.GetType().GetMethod(name, Private).Invoke(target, args);
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, Private).GetValue(target);
         }
 
         [Fact]

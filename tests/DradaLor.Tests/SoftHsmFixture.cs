@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security;
 using DradaLor;
 using DradaLor.Properties;
@@ -81,6 +82,28 @@ namespace DradaLor.Tests
             catch (IOException)
             {
             }
+        }
+    }
+
+    /// <summary>Private members of the program's forms, reached as the designer and the program reach them.</summary>
+    public static class Reflect
+    {
+        private const BindingFlags Members = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            return target.GetType().GetMethod(name, Members).Invoke(target, args);
+        }
+
+        /// <summary>Calls an event handler as the designer wires it, with the form as sender.</summary>
+        public static void Handle(object form, string handler)
+        {
+            Call(form, handler, form, EventArgs.Empty);
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, Members).GetValue(target);
         }
     }
 

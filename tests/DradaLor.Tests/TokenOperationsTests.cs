@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DradaLor.Properties;
 using Net.Sf.Pkcs11;
 using Net.Sf.Pkcs11.Objects;
 using Net.Sf.Pkcs11.Wrapper;
 using Xunit;
+using static DradaLor.Tests.Reflect;
 using static DradaLor.Tests.SoftHsmFixture;
 
 namespace DradaLor.Tests
@@ -19,16 +19,6 @@ namespace DradaLor.Tests
         public TokenOperationsTests(SoftHsmFixture fixture)
         {
             this.fixture = fixture;
-        }
-
-        private static void Call(MainForm form, string handler)
-        {
-            typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
-        }
-
-        private static T Field<T>(MainForm form, string name)
-        {
-            return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
         private static void AssertPinIncorrect(Action action)
@@ -120,26 +110,26 @@ namespace DradaLor.Tests
                 var lvData = Field<ListView>(form, "lvData");
                 GC.KeepAlive(lvData.Handle);
                 form.AddData(token, "note", "привет");
-                Call(form, "refreshDataMenuItem_Click");
+                Handle(form, "refreshDataMenuItem_Click");
                 var item = lvData.Items.Cast<ListViewItem>().Single();
                 Assert.Equal(new[] { "note", "привет" }, item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
                 item.Selected = true;
                 Assert.True(Field<ToolStripMenuItem>(form, "editDataMenuItem").Enabled);
 
                 form.EditData(token, (Data)item.Tag, "note2", "мир");
-                Call(form, "refreshDataMenuItem_Click");
+                Handle(form, "refreshDataMenuItem_Click");
                 item = lvData.Items.Cast<ListViewItem>().Single();
                 Assert.Equal(new[] { "note2", "мир" }, item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
                 form.EditData(token, (Data)item.Tag, "note3", "мир");
-                Call(form, "refreshDataMenuItem_Click");
+                Handle(form, "refreshDataMenuItem_Click");
                 item = lvData.Items.Cast<ListViewItem>().Single();
                 Assert.Equal(new[] { "note3", "мир" }, item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
 
                 token.DestroyObject((Data)item.Tag);
-                Call(form, "refreshDataMenuItem_Click");
+                Handle(form, "refreshDataMenuItem_Click");
                 Assert.Empty(lvData.Items);
                 token.Logout();
-                Call(form, "refreshDataMenuItem_Click");
+                Handle(form, "refreshDataMenuItem_Click");
                 Assert.False(Field<ToolStripMenuItem>(form, "addNewDataMenuItem").Enabled);
             }
             Assert.Equal("0001FF", MainForm.FormatDataValue(new byte[] { 0, 1, 0xFF }));
@@ -155,7 +145,7 @@ namespace DradaLor.Tests
             AssertPinIncorrect(() => token.Login(Secure("0000")));
             using (var form = fixture.NewMainForm())
             {
-                Call(form, "miHistoryUpdate_Click");
+                Handle(form, "miHistoryUpdate_Click");
                 var events = Field<ListView>(form, "lvHistory").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToList();
                 Assert.Equal(Resources.HistoryEvent_UserAccessViolation, events.First());
                 Assert.Equal(Resources.HistoryEvent_TokenInitialization, events.Last());

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DradaLor.Controls;
 using DradaLor.Properties;
@@ -17,6 +16,7 @@ using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.X509;
 using Xunit;
+using static DradaLor.Tests.Reflect;
 
 namespace DradaLor.Tests
 {
@@ -98,11 +98,6 @@ namespace DradaLor.Tests
             var path = NewFile("Документ для подписи");
             Assert.Equal(path + ".sig", ToolsTabControl.SignFile(token, certificate, ToolsTabControl.FindPrivateKey(token.FindObjects(CKO.PRIVATE_KEY), certificate), path));
             return path;
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
         [Fact]
