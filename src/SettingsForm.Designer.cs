@@ -123,7 +123,6 @@ namespace DradaLor
             // 
             resources.ApplyResources(this.btnSave, "btnSave");
             this.btnSave.CausesValidation = false;
-            this.btnSave.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnSave.Name = "btnSave";
             this.btnSave.UseVisualStyleBackColor = true;
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);

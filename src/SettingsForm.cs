@@ -88,11 +88,11 @@ namespace DradaLor
             if (!cbLowerLetters.Checked && !cbCapitalLetters.Checked && !cbDigits.Checked && !cbNonAlphaNumeric.Checked)
             {
                 MessageBox.Show(Resources.Settings_SetPinOption, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                DialogResult = DialogResult.None;
                 return;
             }
 
             SaveSettings();
+            DialogResult = DialogResult.Cancel;
         }
 
         private void LoadSettings()

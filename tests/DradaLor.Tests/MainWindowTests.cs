@@ -142,6 +142,53 @@ namespace DradaLor.Tests
         }
 
         [Fact]
+        public void SettingsWithoutPinCharacterSetStayOpenUntilValidSave()
+        {
+            var settings = AppSettings.Default;
+            using (var form = fixture.NewMainForm())
+            using (var settingsForm = new SettingsForm(fixture.TokenManager, settings, form))
+            {
+                var sets = new[] { "cbLowerLetters", "cbCapitalLetters", "cbDigits", "cbNonAlphaNumeric" }
+                    .Select(name => Field<CheckBox>(settingsForm, name)).ToArray();
+                var save = Field<Button>(settingsForm, "btnSave");
+                var keptOpen = false;
+                var warning = new Timer { Interval = 300 };
+                warning.Tick += (s, e) =>
+                {
+                    warning.Stop();
+                    Application.OpenForms.Cast<Form>().Last(f => f != settingsForm && f != form).Close();
+                };
+                var valid = new Timer { Interval = 300 };
+                valid.Tick += (s, e) =>
+                {
+                    valid.Stop();
+                    keptOpen = settingsForm.Visible;
+                    Assert.NotEqual(7, settings.MinPinLength);
+                    sets[2].Checked = true;
+                    save.PerformClick();
+                };
+                settingsForm.Shown += (s, e) => settingsForm.BeginInvoke((Action)(() =>
+                {
+                    foreach (var set in sets)
+                        set.Checked = false;
+                    Field<NumericUpDown>(settingsForm, "numPinLen").Value = 7;
+                    warning.Start();
+                    save.PerformClick();
+                    valid.Start();
+                }));
+                settingsForm.ShowDialog(form);
+                warning.Dispose();
+                valid.Dispose();
+                Assert.True(keptOpen);
+                Assert.Equal(7, settings.MinPinLength);
+                Assert.True(settings.PinMustContainsDigits);
+                settings.Reload();
+                Assert.Equal(7, settings.MinPinLength);
+                settings.Reset();
+            }
+        }
+
+        [Fact]
         public void UtmPropertyFileKeepsOtherLinesAndUpdatesValues()
         {
             var file = Path.GetTempFileName();
