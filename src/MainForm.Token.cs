@@ -87,7 +87,7 @@ namespace DradaLor
             RefreshSelectedTab();
         }
 
-        /// <summary>Удаляет с токена все объекты</summary>
+        /// <summary>Удаляет с токена все объекты и контейнеры КриптоПро</summary>
         internal void ClearToken(Token token)
         {
             foreach (var objectClass in new[] { CKO.DATA, CKO.CERTIFICATE, CKO.PUBLIC_KEY, CKO.PRIVATE_KEY, CKO.SECRET_KEY })
@@ -95,6 +95,7 @@ namespace DradaLor
                 foreach (var obj in token.FindObjects(objectClass))
                     token.DestroyObject(obj);
             }
+            token.DeleteCryptoProContainers();
             logger.Info("Токен очищен");
         }
 

@@ -354,20 +354,23 @@ namespace Net.Sf.Pkcs11
             }
         }
 
-        /// <summary>C_InitToken: erases the token and gives it a label (history: TokenInitialization).
+        /// <summary>C_InitToken: erases the token and gives it a label (history: TokenInitialization; a wrong SO PIN: AdminAccessViolation).
         /// The token's session is closed and reopened around it.</summary>
         public void InitToken(SecureString soPin, string label)
         {
             lock (Module.Sync)
             {
                 var slot = Slot.Pkcs11Slot;
-                Module.Call(() =>
+                try
                 {
                     session = null;
                     slot.CloseAllSessions();
                     slot.InitToken(Plain(soPin), label);
-                    return 0;
-                });
+                }
+                catch (P11.Pkcs11Exception e)
+                {
+                    throw Violation(e, HistoryEvent.AdminAccessViolation);
+                }
                 var serial = Serial();
                 TokenStore.DeleteCryptoPro(serial);
                 TokenStore.AddHistory(serial, HistoryEvent.TokenInitialization);
@@ -418,6 +421,12 @@ namespace Net.Sf.Pkcs11
         public string[] GetCryptoProContainerNames()
         {
             return TokenStore.CryptoProNames(Serial());
+        }
+
+        /// <summary>Erases the CryptoPro containers on the token.</summary>
+        public void DeleteCryptoProContainers()
+        {
+            TokenStore.DeleteCryptoPro(Serial());
         }
 
         /// <summary>The DER certificate of a CryptoPro container, or null when it has none.</summary>
@@ -551,11 +560,17 @@ namespace Net.Sf.Pkcs11
                 }
                 catch (P11.Pkcs11Exception e)
                 {
-                    if (violation != HistoryEvent.Unknown && e.RV == P11.CKR.CKR_PIN_INCORRECT)
-                        Record(violation);
-                    throw Module.Error(e);
+                    throw Violation(e, violation);
                 }
             }
+        }
+
+        /// <summary>The error to throw; a wrong PIN is first recorded in the history as the violation.</summary>
+        private TokenException Violation(P11.Pkcs11Exception e, HistoryEvent violation)
+        {
+            if (violation != HistoryEvent.Unknown && e.RV == P11.CKR.CKR_PIN_INCORRECT)
+                Record(violation);
+            return Module.Error(e);
         }
 
         private void Run(Action<ISession> call, HistoryEvent violation = HistoryEvent.Unknown)

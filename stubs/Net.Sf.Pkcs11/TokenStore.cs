@@ -120,7 +120,7 @@ namespace Net.Sf.Pkcs11
             return File.Exists(file) ? File.ReadAllBytes(file) : null;
         }
 
-        /// <summary>Erases the token's containers (InitToken).</summary>
+        /// <summary>Erases the token's containers (InitToken, clearing).</summary>
         internal static void DeleteCryptoPro(string serial)
         {
             var folder = CryptoProFolder(serial);

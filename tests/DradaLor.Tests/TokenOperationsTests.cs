@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DradaLor.Properties;
+using Net.Sf.History;
 using Net.Sf.Pkcs11;
 using Net.Sf.Pkcs11.Objects;
 using Net.Sf.Pkcs11.Wrapper;
@@ -34,6 +36,7 @@ namespace DradaLor.Tests
             {
                 AssertPinIncorrect(() => form.InitToken(token, Secure("87654321"), "tok-wrong", Secure("abc123")));
                 Assert.Equal("tok-init", token.TokenInfo.Label);
+                Assert.Equal(HistoryEvent.AdminAccessViolation, token.GetHistory().Last().Event);
                 form.InitToken(token, Secure(SoPin), "tok-inited", Secure("abc123"));
             }
             Assert.Equal("tok-inited", token.TokenInfo.Label);
@@ -43,9 +46,12 @@ namespace DradaLor.Tests
         }
 
         [Fact]
-        public void ClearTokenDeletesEveryObject()
+        public void ClearTokenDeletesEveryObjectAndCryptoProContainer()
         {
             var token = fixture.NewToken("tok-clear");
+            var container = Directory.CreateDirectory(Path.Combine(fixture.Folder, "tokens", "dradalor-cryptopro-" + token.TokenInfo.SerialNumber));
+            File.WriteAllBytes(Path.Combine(container.FullName, "cont1.cer"), new byte[] { 0x30, 0 });
+            Assert.Equal(new[] { "cont1" }, token.GetCryptoProContainerNames());
             token.Login(Secure(UserPin));
             using (var form = fixture.NewMainForm())
             {
@@ -56,6 +62,7 @@ namespace DradaLor.Tests
             }
             foreach (var objectClass in new[] { CKO.DATA, CKO.CERTIFICATE, CKO.PUBLIC_KEY, CKO.PRIVATE_KEY, CKO.SECRET_KEY })
                 Assert.Empty(token.FindObjects(objectClass));
+            Assert.Empty(token.GetCryptoProContainerNames());
             token.Logout();
         }
 
