@@ -201,10 +201,12 @@ namespace DradaLor
         private void updater_Downloaded(object sender, UpdateDownloadedEventArgs e)
         {
             var setup = Directory.GetFiles(e.InstallDirectoryPath, "setup*", SearchOption.AllDirectories).FirstOrDefault();
-            var choice = AskNotice(Resources.Updating_Ready, "Установить", Resources.Updating_ManualExecute, Resources.Updating_Hide);
+            var choice = AskNotice(Resources.Updating_Ready, Resources.Updating_Update, Resources.Updating_ManualExecute, Resources.Updating_Hide);
             try
             {
-                if (choice == 0)
+                if (choice == 0 && setup != null && !KernelUtil.IsWindows)
+                    Process.Start("/bin/sh", $"\"{setup}\"");
+                else if (choice == 0)
                     Process.Start(setup ?? e.InstallDirectoryPath);
                 else if (choice == 1)
                     Process.Start(e.InstallDirectoryPath);

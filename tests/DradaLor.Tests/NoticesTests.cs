@@ -6,7 +6,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using DradaLor.CertificateExpiration;
+using DradaLor.Properties;
 using DradaLor.Updating;
 using Net.Sf.Pkcs11.Objects;
 using Org.BouncyCastle.Asn1.X509;
@@ -105,6 +107,40 @@ namespace DradaLor.Tests
             unreachable.CheckingFailed += (sender, e) => failed = e;
             Assert.Null(await unreachable.CheckAsync(new Version(2, 4, 0, 0), "0"));
             Assert.NotNull(failed.Error);
+        }
+
+        [Fact]
+        public void InstallRunsTheUnpackedSetup()
+        {
+            var directory = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dradalor-setup-" + Guid.NewGuid().ToString("N"))).FullName;
+            var ran = Path.Combine(directory, "ran");
+            File.WriteAllText(Path.Combine(directory, "setup.sh"), $"#!/bin/sh\ntouch \"{ran}\"\n");
+            string caption = null;
+            var errorShown = false;
+            using (var form = fixture.NewMainForm())
+            using (var answer = new Timer { Interval = 300 })
+            {
+                answer.Tick += (sender, e) =>
+                {
+                    var notice = Application.OpenForms.OfType<NoticeForm>().SingleOrDefault();
+                    var install = notice?.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Last();
+                    caption = caption ?? install?.Text;
+                    install?.PerformClick();
+                    foreach (var other in Application.OpenForms.Cast<Form>().Where(f => f != form && f != notice).ToList())
+                    {
+                        errorShown = true;
+                        other.Close();
+                    }
+                };
+                answer.Start();
+                Reflect.Call(form, "updater_Downloaded", form, new UpdateDownloadedEventArgs(directory));
+            }
+            for (int i = 0; i < 50 && !File.Exists(ran); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal(Resources.Updating_Update, caption);
+            Assert.False(errorShown);
+            Assert.True(File.Exists(ran));
+            Directory.Delete(directory, true);
         }
 
         private static void Serve(HttpListener server)
