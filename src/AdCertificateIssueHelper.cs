@@ -73,10 +73,10 @@ namespace DradaLor
     }
     /// <summary>
     /// Takes the text after the first "CN=" up to the nearest comma, slash or end of string, so
-    /// "CN=Test User, OU=Staff" gives "Test User". Only the first match is used, and the value is
-    /// not trimmed.
+    /// "CN=Test User, OU=Staff" gives "Test User"; a quoted value, as in "CN=\"Doe, John\"", is
+    /// taken whole without its quotes. Only the first match is used, and the value is not trimmed.
     /// </summary>
-    static readonly Regex commonNameRegularExpression = new Regex("CN=(.+?)(?:[,/]|$)", RegexOptions.Compiled);
+    static readonly Regex commonNameRegularExpression = new Regex("CN=(?:\"(?<name>(?:[^\"]|\"\")*)\"|(?<name>.+?))(?:[,/]|$)", RegexOptions.Compiled);
 
     /// <summary>
     /// The key is generated on the card before the authority is contacted. If the request later
@@ -86,7 +86,7 @@ namespace DradaLor
     {
       CERTENROLLLib.CX509PrivateKey privateKey = new CERTENROLLLib.CX509PrivateKeyClass();
       privateKey.ProviderName = cryptoProviderName;
-      privateKey.Length = 1024;
+      privateKey.Length = 2048;
       privateKey.KeySpec = CERTENROLLLib.X509KeySpec.XCN_AT_KEYEXCHANGE;
       privateKey.KeyUsage = CERTENROLLLib.X509PrivateKeyUsageFlags.XCN_NCRYPT_ALLOW_ALL_USAGES;
       if (!string.IsNullOrEmpty(pin))
@@ -104,9 +104,9 @@ namespace DradaLor
       CERTENROLLLib.IX509CertificateRequestPkcs10 userRequest = new CERTENROLLLib.CX509CertificateRequestPkcs10Class();
       userRequest.InitializeFromPrivateKey(CERTENROLLLib.X509CertificateEnrollmentContext.ContextUser, privateKey, templateName);
       CERTENROLLLib.CX500DistinguishedName distinguishedName = new CERTENROLLLib.CX500DistinguishedNameClass();
-      // commonName is inserted as is, so a comma or equals sign in it changes how the name string
-      // is parsed into name parts.
-      string distinguishedNameString = string.Format("CN = {0}", commonName);
+      // commonName is quoted, with any quote in it doubled, so a comma or equals sign in it stays
+      // part of the one name.
+      string distinguishedNameString = string.Format("CN = \"{0}\"", commonName.Replace("\"", "\"\""));
       distinguishedName.Encode(distinguishedNameString, CERTENROLLLib.X500NameFlags.XCN_CERT_NAME_STR_NONE);
       userRequest.Subject = distinguishedName;
 
@@ -189,7 +189,7 @@ namespace DradaLor
       MatchCollection matches = commonNameRegularExpression.Matches(distinguishedName.Name);
       if (matches.Count > 0)
       {
-        return matches[0].Groups[1].Value;
+        return matches[0].Groups["name"].Value.Replace("\"\"", "\"");
       }
       else
       {

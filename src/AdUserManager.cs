@@ -73,19 +73,29 @@ namespace DradaLor
       {
         using (var searcher = new PrincipalSearcher())
         {
-          searcher.QueryFilter = new UserPrincipal(context);
+          var filters = new List<UserPrincipal> { new UserPrincipal(context) };
           if (!string.IsNullOrEmpty(userName))
           {
-            // The same pattern, e.g. "ali" becomes "*ali*", is set on three properties.
-            // Query-by-example combines them with AND, so all three must contain the text. A null
-            // or empty userName lists every user.
-            searcher.QueryFilter.Name = searcher.QueryFilter.DisplayName = searcher.QueryFilter.SamAccountName = string.Format("*{0}*", userName);
+            // The same pattern, e.g. "ali" becomes "*ali*", is set on three properties, each in a
+            // filter of its own, because query-by-example combines the properties of one filter
+            // with AND. A user found by several filters is listed once. A null or empty userName
+            // lists every user.
+            var pattern = string.Format("*{0}*", userName);
+            filters = new List<UserPrincipal> { new UserPrincipal(context) { Name = pattern }, new UserPrincipal(context) { DisplayName = pattern }, new UserPrincipal(context) { SamAccountName = pattern } };
           }
 
-          foreach (var result in searcher.FindAll())
+          var found = new HashSet<Guid?>();
+          foreach (var filter in filters)
           {
-            DirectoryEntry de = result.GetUnderlyingObject() as DirectoryEntry;
-            adUsers.Add(new AdUserPresentation(de));
+            searcher.QueryFilter = filter;
+            using (var results = searcher.FindAll())
+            {
+              foreach (var result in results.Where(r => found.Add(r.Guid)))
+              {
+                DirectoryEntry de = result.GetUnderlyingObject() as DirectoryEntry;
+                adUsers.Add(new AdUserPresentation(de));
+              }
+            }
           }
         }
       }

@@ -37,7 +37,7 @@ namespace DradaLor
                     {
                         // The client is started with the /minimized argument when launched at
                         // login.
-                        key.SetValue(AutorunKeyName, Assembly.GetExecutingAssembly().Location + " /minimized");
+                        key.SetValue(AutorunKeyName, "\"" + Assembly.GetExecutingAssembly().Location + "\" /minimized");
                     }
                     else
                     {

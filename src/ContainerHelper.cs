@@ -80,9 +80,8 @@ namespace DradaLor
             foreach (var privateKey in restOfAllKeys.OfType<PrivateKey>())
             {
                 var publicKey = privateKey.Id.Value == null ? null : restOfAllKeys.FirstOrDefault(k => k is PublicKey && k.Id.Value != null && k.Id.Value.SequenceEqual(privateKey.Id.Value)) as PublicKey;
-                // A private key with no matching public key stops the whole sort with an
-                // exception.
-                if (publicKey == null) throw new Exception("No appropriate public key");
+                // A private key with no matching public key becomes a key pair with a null public
+                // half.
                 restOfKeyPairs.Add(PresentationHelper.GetKeyPairPresentation(new KeyPair(publicKey, privateKey)));
                 processedKeys.Add(privateKey);
                 processedKeys.Add(publicKey);

@@ -18,7 +18,7 @@ namespace DradaLor
                 return string.Format("{0} ({1}){2}",
                     publicKeyType == CKK.CKK_GOSTR3410_512 ? Resources.GostKeyPair2012 : Resources.GostKeyPair,
                     Label,
-                    PublicKeyPresentation != null ?
+                    KeyPair.PublicKey != null ?
                     "; " + Resources.ModulusBits + ": " +
                      (publicKeyType == CKK.CKK_GOSTR3410_512 ? "512" : "256")
                     : "");

@@ -236,7 +236,7 @@ namespace DradaLor
                     var normalizedLibReplicaPath = libReplicaPath.Replace(@"\", @"\\");
 
                     logger.Log(LogLevel.Info, $"Выполняется чтение настроек из файла {configFilePath}");
-                    var props = ParsePropertyFile(configFilePath);
+                    var props = File.Exists(configFilePath) ? ParsePropertyFile(configFilePath) : new Dictionary<string, string>();
 
                     AddOrUpdateProperty(props, "rsa.library.path", normalizedLibPath);
                     AddOrUpdateProperty(props, "gost.pkcs11.library.path", normalizedLibReplicaPath);
@@ -362,7 +362,7 @@ namespace DradaLor
             {
                 var lineSplit = line.Split(new[] { '=' }, 2);
                 var propName = lineSplit[0];
-                var propValue = lineSplit[1];
+                var propValue = lineSplit.Length > 1 ? lineSplit[1] : null;
                 if (props.ContainsKey(propName))
                 {
                     throw new Exception("Найдены одинаковые параметры в файле конфигурации.");
@@ -386,7 +386,7 @@ namespace DradaLor
 
         internal static void WriteToFile(string propertiesPath, Dictionary<string, string> propertiesDict)
         {
-            var lines = propertiesDict.Select(pair => pair.Key + "=" + pair.Value);
+            var lines = propertiesDict.Select(pair => pair.Value == null ? pair.Key : pair.Key + "=" + pair.Value);
             File.WriteAllLines(propertiesPath, lines);
         }
 

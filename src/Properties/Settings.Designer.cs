@@ -103,7 +103,7 @@ namespace DradaLor.Properties {
                 return new UserConfigInfo(userConfig);
             }
 
-            string[] subDirs = Directory.GetDirectories(parentDirPath);
+            string[] subDirs = Directory.Exists(parentDirPath) ? Directory.GetDirectories(parentDirPath) : new string[0];
 
             if (subDirs.Length == 0) {
                 return null;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DradaLor.Properties;
+using Microsoft.Win32;
 using Net.Sf;
 using Net.Sf.Pkcs11;
 using Net.Sf.Pkcs11.Wrapper;
@@ -138,6 +139,25 @@ namespace DradaLor.Tests
                 settings.MinPinLength = before;
                 settings.RemoveCertificates = fixture.TokenManager.RemoveCertificatesIfTokenRemoved = false;
                 settings.Save();
+            }
+
+            var runPath = (string)typeof(AutorunHelper).GetField("AutorunRegistryPath", Private).GetValue(null);
+            Registry.CurrentUser.CreateSubKey(runPath).Dispose();
+            AutorunHelper.IsAutorunning = true;
+            using (var run = Registry.CurrentUser.OpenSubKey(runPath))
+                Assert.Equal("\"" + typeof(Program).Assembly.Location + "\" /minimized", run.GetValue("DradaLor"));
+            AutorunHelper.IsAutorunning = false;
+
+            var dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+            try
+            {
+                settings.Upgrade();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+                settings.Reload();
             }
         }
 

@@ -141,7 +141,8 @@ namespace DradaLor.Tests
             Assert.Equal("Сидоров С.С.", Assert.Single(lonelyCertificates).Owner);
 
             keys.Add(WithId(new RSAPrivateKey(), 4));
-            Assert.ThrowsAny<Exception>(() => ContainerHelper.SortKeysAndCertificates(keys, certificates, out containers, out secretKeys, out keyPairs, out lonelyCertificates));
+            ContainerHelper.SortKeysAndCertificates(keys, certificates, out containers, out secretKeys, out keyPairs, out lonelyCertificates);
+            Assert.Equal(string.Format("{0} (key4)", Resources.RsaKeyPair), keyPairs.Last().DisplayName);
         }
     }
 }
