@@ -24,18 +24,18 @@ namespace DradaLor
         public GostEcDsaKeyPairPresentation(KeyPair keyPair)
             : base(keyPair)
         {
-            var gostEcGostKey = keyPair.PrivateKey as GostEcDsaPrivateKey;
+            var gostEcPrivateKey = keyPair.PrivateKey as GostEcDsaPrivateKey;
             var gostEcPublicKey = keyPair.PublicKey as GostEcDsaPublicKey;
 
             // Either half may be missing, but one that is present must be of the GOST ECDSA type;
             // a null half yields a presentation wrapping null.
-            if (keyPair.PrivateKey != null && gostEcGostKey == null ||
+            if (keyPair.PrivateKey != null && gostEcPrivateKey == null ||
                 keyPair.PublicKey != null && gostEcPublicKey == null)
             {
                 throw new ArgumentException("Non GOST ECDSA keys");
             }
 
-            PrivateKeyPresentation = new GostEcDsaPrivateKeyPresentation(gostEcGostKey);
+            PrivateKeyPresentation = new GostEcDsaPrivateKeyPresentation(gostEcPrivateKey);
             PublicKeyPresentation = new GostEcDsaPublicKeyPresentation(gostEcPublicKey);
         }
     }

@@ -33,13 +33,13 @@ namespace DradaLor
         public GostKeyPairPresentation(KeyPair keyPair)
             : base(keyPair)
         {
-            var gost2001PrivateKey = keyPair.PrivateKey as GostPrivateKey;
-            var gost2001PublicKey = keyPair.PublicKey as GostPublicKey;
+            var gostPrivateKey = keyPair.PrivateKey as GostPrivateKey;
+            var gostPublicKey = keyPair.PublicKey as GostPublicKey;
 
             // A missing half is allowed; a present half of another key class is rejected before
             // any presentation is built.
-            if (keyPair.PrivateKey != null && gost2001PrivateKey == null ||
-                keyPair.PublicKey != null && gost2001PublicKey == null)
+            if (keyPair.PrivateKey != null && gostPrivateKey == null ||
+                keyPair.PublicKey != null && gostPublicKey == null)
             {
                 throw new ArgumentException("Non GOST keys");
             }
@@ -49,8 +49,8 @@ namespace DradaLor
                 publicKeyType = keyPair.PublicKey.KeyType.KeyType;
             }
 
-            PrivateKeyPresentation = new GostPrivateKeyPresentation(gost2001PrivateKey);
-            PublicKeyPresentation = new GostPublicKeyPresentation(gost2001PublicKey);
+            PrivateKeyPresentation = new GostPrivateKeyPresentation(gostPrivateKey);
+            PublicKeyPresentation = new GostPublicKeyPresentation(gostPublicKey);
         }
     }
 }

@@ -104,19 +104,19 @@ namespace DradaLor
             {
                 // Looks in the 256-bit table first and then the 512-bit table; SingleOrDefault
                 // throws if one table holds two equal values.
-                var owPresentation = DomainParametersPresentation.Gost3410Parameters
+                var parametersPresentation = DomainParametersPresentation.Gost3410Parameters
                                          .SingleOrDefault(p => p.Value.SequenceEqual(GostKey.Params.Value))
                                      ??
                                      DomainParametersPresentation.Gost3410_2012_512_Parameters
                                          .SingleOrDefault(p => p.Value.SequenceEqual(GostKey.Params.Value));
 
-                if (owPresentation == null)
+                if (parametersPresentation == null)
                 {
                     // Unknown parameter sets are shown as an OID string rather than a name.
                     return PresentationHelper.GetOidString(GostKey.Params.Value);
                 }
 
-                return owPresentation.DisplayName;
+                return parametersPresentation.DisplayName;
             }
         }
 

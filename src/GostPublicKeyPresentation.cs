@@ -87,19 +87,19 @@ namespace DradaLor
             {
                 // The 256-bit table is searched before the 512-bit one; a duplicate value in
                 // either makes SingleOrDefault throw.
-                var owPresentation = DomainParametersPresentation.Gost3410Parameters
+                var parametersPresentation = DomainParametersPresentation.Gost3410Parameters
                                          .SingleOrDefault(p => p.Value.SequenceEqual(GostKey.Params.Value))
                                      ??
                                      DomainParametersPresentation.Gost3410_2012_512_Parameters
                                          .SingleOrDefault(p => p.Value.SequenceEqual(GostKey.Params.Value));
 
-                if (owPresentation == null)
+                if (parametersPresentation == null)
                 {
                     // Parameter sets missing from both tables fall back to their OID text.
                     return PresentationHelper.GetOidString(GostKey.Params.Value);
                 }
 
-                return owPresentation.DisplayName;
+                return parametersPresentation.DisplayName;
             }
         }
 

@@ -18,16 +18,16 @@ namespace DradaLor
             {
                 // The cast assumes a GostSecretKey and throws for any other secret key;
                 // SingleOrDefault throws on duplicate table entries.
-                var owPresentation = DomainParametersPresentation.Gost28147Parameters
+                var parametersPresentation = DomainParametersPresentation.Gost28147Parameters
                     .SingleOrDefault(p => p.Value.SequenceEqual(((GostSecretKey)Key).Params.Value));
 
-                if (owPresentation == null)
+                if (parametersPresentation == null)
                 {
                     // Unlisted parameter sets are shown as their OID.
                     return PresentationHelper.GetOidString(((GostSecretKey)Key).Params.Value);
                 }
 
-                return owPresentation.DisplayName;
+                return parametersPresentation.DisplayName;
             }
         }
     }

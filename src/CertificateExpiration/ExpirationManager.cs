@@ -34,7 +34,7 @@ namespace DradaLor.CertificateExpiration
 		{
 			var sc = new StringCollection();
 
-			sc.AddRange(ParseIgnoredCerts(_ignoredCerts).ToArray());
+			sc.AddRange(FormatIgnoredCerts(_ignoredCerts).ToArray());
 
 			return sc;
 		}
@@ -64,7 +64,7 @@ namespace DradaLor.CertificateExpiration
 			}
 		}
 
-		static IEnumerable<string> ParseIgnoredCerts(IEnumerable<IgnoredCert> ignoredCerts)
+		static IEnumerable<string> FormatIgnoredCerts(IEnumerable<IgnoredCert> ignoredCerts)
 		{
 			// Writes "hex;date", the form the import reader parses back.
 			return ignoredCerts.Select(cert => cert.Thumbprint.ToHexString() + ";" + cert.DateTime.ToString(_cultureInfo));
