@@ -142,7 +142,7 @@ namespace DradaLor
       try
       {
         // The configuration string is discarded. Only whether GetConfig throws decides the result.
-        string enterpriseCaConfigurationString = GetCAConfiguration();
+        GetCAConfiguration();
         return true;
       }
       catch (Exception)
@@ -268,7 +268,7 @@ namespace DradaLor
     {
       CERTCLIENTLib.CCertConfigClass config = new CERTCLIENTLib.CCertConfigClass();
       // Throws when no enterprise authority can be found. IsCaAvailable relies on that.
-      return config.GetConfig(((int)CertificateConfiguration.CC_DEFAULTCONFIG));
+      return config.GetConfig((int)CertificateConfiguration.CC_DEFAULTCONFIG);
     }
   }
 }

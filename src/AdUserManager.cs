@@ -42,7 +42,7 @@ namespace DradaLor
         {
           // The result is unused. The call only tests for a domain, since it throws when the
           // machine is not joined to one.
-          Domain currentDomain = Domain.GetComputerDomain();
+          Domain.GetComputerDomain();
         }
         catch (Exception)
         {

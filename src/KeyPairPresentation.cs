@@ -16,7 +16,7 @@ namespace DradaLor
                 // Prefers the public key label; with no public label the private key must exist or
                 // this throws.
                 return KeyPair.PublicKey?.Label != null
-                    ? KeyPair.PublicKey?.Label?.StringValue
+                    ? KeyPair.PublicKey.Label.StringValue
                     : KeyPair.PrivateKey.Label.StringValue;
             }
         }

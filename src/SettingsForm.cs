@@ -323,9 +323,9 @@ namespace DradaLor
                     logger.Log(LogLevel.Info, $"Файл по адресу {configFilePath} найден.");
                     if (File.ReadAllLines(configFilePath).Any(line => line.ToLower().Contains("dorsario.pkiclient")))
                     {
-                        var espmartConfigPath = configFilePath + ".dorsario";
-                        logger.Log(LogLevel.Info, $"Выполняется копирование резервного файла {espmartConfigPath}.");
-                        File.Copy(configFilePath, espmartConfigPath, true);
+                        var dorsarioConfigPath = configFilePath + ".dorsario";
+                        logger.Log(LogLevel.Info, $"Выполняется копирование резервного файла {dorsarioConfigPath}.");
+                        File.Copy(configFilePath, dorsarioConfigPath, true);
                     }
                     else
                     {
@@ -410,8 +410,7 @@ namespace DradaLor
         private string GetSystemDirectory()
         {
             var pathBuilder = new StringBuilder(260);
-            var folderType = 0x0029; // That is CSIDL_SYSTEMX86 folder type
-            SHGetSpecialFolderPath(IntPtr.Zero, pathBuilder, folderType, false);
+            SHGetSpecialFolderPath(IntPtr.Zero, pathBuilder, (int)Environment.SpecialFolder.SystemX86, false);
             return pathBuilder.ToString();
         }
     }
