@@ -3,6 +3,7 @@
 using System;
 using System.Text;
 using Net.Sf.Pkcs11.Wrapper;
+using CKA = Net.Pkcs11Interop.Common.CKA;
 
 namespace Net.Sf.Pkcs11.Objects
 {
@@ -14,9 +15,9 @@ namespace Net.Sf.Pkcs11.Objects
 
         public bool IsModified { get; internal set; }
 
-        protected P11Attribute(ulong type)
+        protected P11Attribute(CKA type)
         {
-            Type = type;
+            Type = (ulong)type;
         }
     }
 
@@ -24,7 +25,7 @@ namespace Net.Sf.Pkcs11.Objects
     {
         private byte[] value;
 
-        public ByteArrayAttribute(ulong type) : base(type) { }
+        public ByteArrayAttribute(CKA type) : base(type) { }
 
         public byte[] Value
         {
@@ -37,7 +38,7 @@ namespace Net.Sf.Pkcs11.Objects
     {
         private char[] value;
 
-        public CharArrayAttribute(ulong type) : base(type) { }
+        public CharArrayAttribute(CKA type) : base(type) { }
 
         public char[] Value
         {
@@ -56,7 +57,7 @@ namespace Net.Sf.Pkcs11.Objects
     {
         private bool value;
 
-        public BooleanAttribute(ulong type) : base(type) { }
+        public BooleanAttribute(CKA type) : base(type) { }
 
         public bool Value
         {
@@ -69,7 +70,7 @@ namespace Net.Sf.Pkcs11.Objects
     {
         private ulong value;
 
-        public UIntAttribute(ulong type) : base(type) { }
+        public UIntAttribute(CKA type) : base(type) { }
 
         public ulong Value
         {
@@ -82,7 +83,7 @@ namespace Net.Sf.Pkcs11.Objects
     {
         private DateTime value;
 
-        public DateAttribute(ulong type) : base(type) { }
+        public DateAttribute(CKA type) : base(type) { }
 
         /// <summary>DateTime.MinValue when the token holds no date.</summary>
         public DateTime Value
@@ -96,7 +97,7 @@ namespace Net.Sf.Pkcs11.Objects
     {
         private CKK keyType;
 
-        public KeyTypeAttribute(ulong type) : base(type) { }
+        public KeyTypeAttribute(CKA type) : base(type) { }
 
         public CKK KeyType
         {
@@ -120,10 +121,10 @@ namespace Net.Sf.Pkcs11.Objects
         protected P11Object(CKO objectClass)
         {
             Class = objectClass;
-            Token = new BooleanAttribute(0x01);
-            Private = new BooleanAttribute(0x02);
-            Modifiable = new BooleanAttribute(0x170);
-            Label = new CharArrayAttribute(0x03);
+            Token = new BooleanAttribute(CKA.CKA_TOKEN);
+            Private = new BooleanAttribute(CKA.CKA_PRIVATE);
+            Modifiable = new BooleanAttribute(CKA.CKA_MODIFIABLE);
+            Label = new CharArrayAttribute(CKA.CKA_LABEL);
         }
     }
 
@@ -135,9 +136,9 @@ namespace Net.Sf.Pkcs11.Objects
 
         public Data() : base(CKO.DATA)
         {
-            Application = new CharArrayAttribute(0x10);
-            ObjectId = new ByteArrayAttribute(0x12);
-            Value = new ByteArrayAttribute(0x11);
+            Application = new CharArrayAttribute(CKA.CKA_APPLICATION);
+            ObjectId = new ByteArrayAttribute(CKA.CKA_OBJECT_ID);
+            Value = new ByteArrayAttribute(CKA.CKA_VALUE);
         }
     }
 
@@ -157,13 +158,13 @@ namespace Net.Sf.Pkcs11.Objects
 
         public X509PublicKeyCertificate() : base(CKO.CERTIFICATE)
         {
-            Trusted = new BooleanAttribute(0x86);
-            CertificateCategory = new UIntAttribute(0x87);
-            Id = new ByteArrayAttribute(0x102);
-            Subject = new ByteArrayAttribute(0x101);
-            Issuer = new ByteArrayAttribute(0x81);
-            SerialNumber = new ByteArrayAttribute(0x82);
-            Value = new ByteArrayAttribute(0x11);
+            Trusted = new BooleanAttribute(CKA.CKA_TRUSTED);
+            CertificateCategory = new UIntAttribute(CKA.CKA_CERTIFICATE_CATEGORY);
+            Id = new ByteArrayAttribute(CKA.CKA_ID);
+            Subject = new ByteArrayAttribute(CKA.CKA_SUBJECT);
+            Issuer = new ByteArrayAttribute(CKA.CKA_ISSUER);
+            SerialNumber = new ByteArrayAttribute(CKA.CKA_SERIAL_NUMBER);
+            Value = new ByteArrayAttribute(CKA.CKA_VALUE);
         }
     }
 
@@ -178,13 +179,13 @@ namespace Net.Sf.Pkcs11.Objects
 
         protected Key(CKO objectClass, CKK keyType) : base(objectClass)
         {
-            KeyType = new KeyTypeAttribute(0x100);
+            KeyType = new KeyTypeAttribute(CKA.CKA_KEY_TYPE);
             KeyType.KeyType = keyType;
-            Id = new ByteArrayAttribute(0x102);
-            StartDate = new DateAttribute(0x110);
-            EndDate = new DateAttribute(0x111);
-            Derive = new BooleanAttribute(0x10C);
-            Local = new BooleanAttribute(0x163);
+            Id = new ByteArrayAttribute(CKA.CKA_ID);
+            StartDate = new DateAttribute(CKA.CKA_START_DATE);
+            EndDate = new DateAttribute(CKA.CKA_END_DATE);
+            Derive = new BooleanAttribute(CKA.CKA_DERIVE);
+            Local = new BooleanAttribute(CKA.CKA_LOCAL);
         }
     }
 
@@ -199,12 +200,12 @@ namespace Net.Sf.Pkcs11.Objects
 
         public PublicKey(CKK keyType) : base(CKO.PUBLIC_KEY, keyType)
         {
-            Subject = new ByteArrayAttribute(0x101);
-            Encrypt = new BooleanAttribute(0x104);
-            Verify = new BooleanAttribute(0x10A);
-            VerifyRecover = new BooleanAttribute(0x10B);
-            Wrap = new BooleanAttribute(0x106);
-            Trusted = new BooleanAttribute(0x86);
+            Subject = new ByteArrayAttribute(CKA.CKA_SUBJECT);
+            Encrypt = new BooleanAttribute(CKA.CKA_ENCRYPT);
+            Verify = new BooleanAttribute(CKA.CKA_VERIFY);
+            VerifyRecover = new BooleanAttribute(CKA.CKA_VERIFY_RECOVER);
+            Wrap = new BooleanAttribute(CKA.CKA_WRAP);
+            Trusted = new BooleanAttribute(CKA.CKA_TRUSTED);
         }
     }
 
@@ -224,17 +225,17 @@ namespace Net.Sf.Pkcs11.Objects
 
         public PrivateKey(CKK keyType) : base(CKO.PRIVATE_KEY, keyType)
         {
-            Subject = new ByteArrayAttribute(0x101);
-            Sensitive = new BooleanAttribute(0x103);
-            Decrypt = new BooleanAttribute(0x105);
-            Sign = new BooleanAttribute(0x108);
-            SignRecover = new BooleanAttribute(0x109);
-            Unwrap = new BooleanAttribute(0x107);
-            Extractable = new BooleanAttribute(0x162);
-            AlwaysSensitive = new BooleanAttribute(0x165);
-            NeverExtractable = new BooleanAttribute(0x164);
-            WrapWithTrusted = new BooleanAttribute(0x210);
-            AlwaysAuthenticate = new BooleanAttribute(0x202);
+            Subject = new ByteArrayAttribute(CKA.CKA_SUBJECT);
+            Sensitive = new BooleanAttribute(CKA.CKA_SENSITIVE);
+            Decrypt = new BooleanAttribute(CKA.CKA_DECRYPT);
+            Sign = new BooleanAttribute(CKA.CKA_SIGN);
+            SignRecover = new BooleanAttribute(CKA.CKA_SIGN_RECOVER);
+            Unwrap = new BooleanAttribute(CKA.CKA_UNWRAP);
+            Extractable = new BooleanAttribute(CKA.CKA_EXTRACTABLE);
+            AlwaysSensitive = new BooleanAttribute(CKA.CKA_ALWAYS_SENSITIVE);
+            NeverExtractable = new BooleanAttribute(CKA.CKA_NEVER_EXTRACTABLE);
+            WrapWithTrusted = new BooleanAttribute(CKA.CKA_WRAP_WITH_TRUSTED);
+            AlwaysAuthenticate = new BooleanAttribute(CKA.CKA_ALWAYS_AUTHENTICATE);
         }
     }
 
@@ -257,20 +258,20 @@ namespace Net.Sf.Pkcs11.Objects
 
         public SecretKey(CKK keyType) : base(CKO.SECRET_KEY, keyType)
         {
-            Sensitive = new BooleanAttribute(0x103);
-            Encrypt = new BooleanAttribute(0x104);
-            Decrypt = new BooleanAttribute(0x105);
-            Sign = new BooleanAttribute(0x108);
-            Verify = new BooleanAttribute(0x10A);
-            Wrap = new BooleanAttribute(0x106);
-            Unwrap = new BooleanAttribute(0x107);
-            Extractable = new BooleanAttribute(0x162);
-            AlwaysSensitive = new BooleanAttribute(0x165);
-            NeverExtractable = new BooleanAttribute(0x164);
-            Trusted = new BooleanAttribute(0x86);
-            WrapWithTrusted = new BooleanAttribute(0x210);
-            Value = new ByteArrayAttribute(0x11);
-            CheckValue = new ByteArrayAttribute(0x90);
+            Sensitive = new BooleanAttribute(CKA.CKA_SENSITIVE);
+            Encrypt = new BooleanAttribute(CKA.CKA_ENCRYPT);
+            Decrypt = new BooleanAttribute(CKA.CKA_DECRYPT);
+            Sign = new BooleanAttribute(CKA.CKA_SIGN);
+            Verify = new BooleanAttribute(CKA.CKA_VERIFY);
+            Wrap = new BooleanAttribute(CKA.CKA_WRAP);
+            Unwrap = new BooleanAttribute(CKA.CKA_UNWRAP);
+            Extractable = new BooleanAttribute(CKA.CKA_EXTRACTABLE);
+            AlwaysSensitive = new BooleanAttribute(CKA.CKA_ALWAYS_SENSITIVE);
+            NeverExtractable = new BooleanAttribute(CKA.CKA_NEVER_EXTRACTABLE);
+            Trusted = new BooleanAttribute(CKA.CKA_TRUSTED);
+            WrapWithTrusted = new BooleanAttribute(CKA.CKA_WRAP_WITH_TRUSTED);
+            Value = new ByteArrayAttribute(CKA.CKA_VALUE);
+            CheckValue = new ByteArrayAttribute(CKA.CKA_CHECK_VALUE);
         }
     }
 
@@ -281,7 +282,7 @@ namespace Net.Sf.Pkcs11.Objects
 
         public GostSecretKey() : base(CKK.GOST28147)
         {
-            Params = new ByteArrayAttribute(0x252);
+            Params = new ByteArrayAttribute(CKA.CKA_GOST28147_PARAMS);
         }
     }
 
@@ -293,9 +294,9 @@ namespace Net.Sf.Pkcs11.Objects
 
         public RSAPublicKey() : base(CKK.RSA)
         {
-            Modulus = new ByteArrayAttribute(0x120);
-            ModulusBits = new UIntAttribute(0x121);
-            PublicExponent = new ByteArrayAttribute(0x122);
+            Modulus = new ByteArrayAttribute(CKA.CKA_MODULUS);
+            ModulusBits = new UIntAttribute(CKA.CKA_MODULUS_BITS);
+            PublicExponent = new ByteArrayAttribute(CKA.CKA_PUBLIC_EXPONENT);
         }
     }
 
@@ -312,14 +313,14 @@ namespace Net.Sf.Pkcs11.Objects
 
         public RSAPrivateKey() : base(CKK.RSA)
         {
-            Modulus = new ByteArrayAttribute(0x120);
-            PublicExponent = new ByteArrayAttribute(0x122);
-            PrivateExponent = new ByteArrayAttribute(0x123);
-            Prime1 = new ByteArrayAttribute(0x124);
-            Prime2 = new ByteArrayAttribute(0x125);
-            Exponent1 = new ByteArrayAttribute(0x126);
-            Exponent2 = new ByteArrayAttribute(0x127);
-            Coefficient = new ByteArrayAttribute(0x128);
+            Modulus = new ByteArrayAttribute(CKA.CKA_MODULUS);
+            PublicExponent = new ByteArrayAttribute(CKA.CKA_PUBLIC_EXPONENT);
+            PrivateExponent = new ByteArrayAttribute(CKA.CKA_PRIVATE_EXPONENT);
+            Prime1 = new ByteArrayAttribute(CKA.CKA_PRIME_1);
+            Prime2 = new ByteArrayAttribute(CKA.CKA_PRIME_2);
+            Exponent1 = new ByteArrayAttribute(CKA.CKA_EXPONENT_1);
+            Exponent2 = new ByteArrayAttribute(CKA.CKA_EXPONENT_2);
+            Coefficient = new ByteArrayAttribute(CKA.CKA_COEFFICIENT);
         }
     }
 
@@ -336,8 +337,8 @@ namespace Net.Sf.Pkcs11.Objects
 
         public GostEcDsaPublicKey() : base(CKK.EC)
         {
-            EcParams = new ByteArrayAttribute(0x180);
-            EcPoint = new ByteArrayAttribute(0x181);
+            EcParams = new ByteArrayAttribute(CKA.CKA_EC_PARAMS);
+            EcPoint = new ByteArrayAttribute(CKA.CKA_EC_POINT);
         }
     }
 
@@ -349,8 +350,8 @@ namespace Net.Sf.Pkcs11.Objects
 
         public GostEcDsaPrivateKey() : base(CKK.EC)
         {
-            EcParams = new ByteArrayAttribute(0x180);
-            Value = new ByteArrayAttribute(0x11);
+            EcParams = new ByteArrayAttribute(CKA.CKA_EC_PARAMS);
+            Value = new ByteArrayAttribute(CKA.CKA_VALUE);
         }
     }
 
@@ -363,9 +364,9 @@ namespace Net.Sf.Pkcs11.Objects
 
         public GostPublicKey(CKK keyType = CKK.GOSTR3410) : base(keyType)
         {
-            Params = new ByteArrayAttribute(0x250);
-            HashParams = new ByteArrayAttribute(0x251);
-            Value = new ByteArrayAttribute(0x11);
+            Params = new ByteArrayAttribute(CKA.CKA_GOSTR3410_PARAMS);
+            HashParams = new ByteArrayAttribute(CKA.CKA_GOSTR3411_PARAMS);
+            Value = new ByteArrayAttribute(CKA.CKA_VALUE);
         }
     }
 
@@ -377,9 +378,9 @@ namespace Net.Sf.Pkcs11.Objects
 
         public GostPrivateKey(CKK keyType = CKK.GOSTR3410) : base(keyType)
         {
-            Params = new ByteArrayAttribute(0x250);
-            HashParams = new ByteArrayAttribute(0x251);
-            Value = new ByteArrayAttribute(0x11);
+            Params = new ByteArrayAttribute(CKA.CKA_GOSTR3410_PARAMS);
+            HashParams = new ByteArrayAttribute(CKA.CKA_GOSTR3411_PARAMS);
+            Value = new ByteArrayAttribute(CKA.CKA_VALUE);
         }
     }
 }
