@@ -243,7 +243,7 @@ namespace DradaLor
     private static string Enroll(CERTENROLLLib.IX509CertificateRequestCmc agentRequest)
     {
       string enterpriseCaConfigurationString = GetCAConfiguration();
-      CERTCLIENTLib.ICertRequest2 caCertRequest = new CERTCLIENTLib.CCertRequestClass();
+      CERTCLILib.ICertRequest2 caCertRequest = new CERTCLILib.CCertRequestClass();
       string rawRequest = agentRequest.get_RawData(CERTENROLLLib.EncodingType.XCN_CRYPT_STRING_BASE64);
       // NOTE: 
       // We pass null as the attributes parameter to disable version
@@ -266,7 +266,7 @@ namespace DradaLor
 
     private static string GetCAConfiguration()
     {
-      CERTCLIENTLib.CCertConfigClass config = new CERTCLIENTLib.CCertConfigClass();
+      CERTCLILib.CCertConfigClass config = new CERTCLILib.CCertConfigClass();
       // Throws when no enterprise authority can be found. IsCaAvailable relies on that.
       return config.GetConfig((int)CertificateConfiguration.CC_DEFAULTCONFIG);
     }
