@@ -153,7 +153,7 @@ namespace DradaLor
 
         private void CheckUpdates()
         {
-            var task = updater.CheckAsync(AssemblyInfoHelper.GetAssemblyVersion(), settings.LastVersionForUpdate);
+            _ = updater.CheckAsync(AssemblyInfoHelper.GetAssemblyVersion(), settings.LastVersionForUpdate);
         }
 
         /// <summary>Окно уведомления с выбором; возвращает номер нажатой кнопки</summary>
@@ -175,7 +175,7 @@ namespace DradaLor
                 Resources.Updating_Update, Resources.Updating_NotNow, Resources.Updating_DontAskCurrentVersion))
             {
                 case 0:
-                    var task = updater.DownloadAsync(offeredDistribution);
+                    _ = updater.DownloadAsync(offeredDistribution);
                     break;
                 case 2:
                     settings.LastVersionForUpdate = offeredDistribution.VersionRawString;
@@ -194,7 +194,7 @@ namespace DradaLor
         {
             if (AskNotice(Resources.Updating_DownloadFailed, Resources.Updating_Retry, Resources.Updating_Hide) == 0)
             {
-                var task = updater.DownloadAsync(offeredDistribution);
+                _ = updater.DownloadAsync(offeredDistribution);
             }
         }
 
