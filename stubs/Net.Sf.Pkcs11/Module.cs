@@ -129,7 +129,7 @@ namespace Net.Sf.Pkcs11
 
         internal static TokenException Error(P11.Pkcs11Exception e)
         {
-            return new TokenException((CKR)(ulong)e.RV);
+            return new TokenException((CKR)e.RV);
         }
 
         internal static Version ToVersion(string version)
@@ -438,7 +438,7 @@ namespace Net.Sf.Pkcs11
         public CKM[] GetMechanismList()
         {
             lock (Module.Sync)
-                return Module.Call(() => Slot.Pkcs11Slot.GetMechanismList()).Select(m => (CKM)(ulong)m).ToArray();
+                return Module.Call(() => Slot.Pkcs11Slot.GetMechanismList()).Select(m => (CKM)m).ToArray();
         }
 
         /// <summary>Every object of the class on the token (private ones only when logged in), as the typed

@@ -13,7 +13,7 @@ namespace Net.Sf.Pkcs11
 {
     internal static class ObjectIo
     {
-        private const ulong CkcX509 = 0;
+        private const ulong CkcX509 = (ulong)P11.CKC.CKC_X_509;
 
         /// <summary>The typed object for the handle with its attributes read; null for a certificate type
         /// that has no class here.</summary>

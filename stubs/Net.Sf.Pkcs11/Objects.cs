@@ -144,9 +144,9 @@ namespace Net.Sf.Pkcs11.Objects
 
     public class X509PublicKeyCertificate : P11Object
     {
-        /// <summary>CKA_CERTIFICATE_CATEGORY: 1 = the token user's own, 2 = an authority (trusted).</summary>
-        public const ulong CategoryTokenUser = 1;
-        public const ulong CategoryAuthority = 2;
+        /// <summary>CKA_CERTIFICATE_CATEGORY: the token user's own, or an authority (trusted).</summary>
+        public const ulong CategoryTokenUser = Net.Pkcs11Interop.Common.CK.CK_CERTIFICATE_CATEGORY_TOKEN_USER;
+        public const ulong CategoryAuthority = Net.Pkcs11Interop.Common.CK.CK_CERTIFICATE_CATEGORY_AUTHORITY;
 
         public BooleanAttribute Trusted { get; private set; }
         public UIntAttribute CertificateCategory { get; private set; }

@@ -105,17 +105,12 @@ namespace Net.Sf.Pkcs11.Wrapper
 
         public static bool IsMacOs
         {
-            get { return !IsWindows && Directory("/System/Library/CoreServices"); }
+            get { return !IsWindows && System.IO.Directory.Exists("/System/Library/CoreServices"); }
         }
 
         public static bool IsUnix
         {
             get { return !IsWindows && !IsMacOs; }
-        }
-
-        private static bool Directory(string path)
-        {
-            return System.IO.Directory.Exists(path);
         }
     }
 }
